@@ -79,9 +79,6 @@ public class touch_Stick :MonoBehaviour {
 							gui.transform.localScale=new Vector3(scaleOnTouch.x,scaleOnTouch.y, 0);
 			}
 			}
-			// Example: area 200 wide centred at x=400, stick centre at 500 gives 1.
-			position.x=-(guiBoundary.center.x-(touchZone.x+touchZone.width /2))/(guiBoundary.width/2);//x==[-1;1] where -1 is left,1 is right and 0 is neutral
-			position.y=-(guiBoundary.center.y-(touchZone.y+touchZone.height /2))/(guiBoundary.height/2);//y==[-1;1] where -1 is down,1 is up and 0 is neutral
 			
 		}
 		else
@@ -92,6 +89,9 @@ public class touch_Stick :MonoBehaviour {
 			gui.transform.localScale=new Vector3(0,0, 0);
 
 		}
+		// Example: area 200 wide centred at x=400, stick centre at 500 gives 1; back to 0 the frame after release.
+		position.x=-(guiBoundary.center.x-(touchZone.x+touchZone.width /2))/(guiBoundary.width/2);//x==[-1;1] where -1 is left,1 is right and 0 is neutral
+		position.y=-(guiBoundary.center.y-(touchZone.y+touchZone.height /2))/(guiBoundary.height/2);//y==[-1;1] where -1 is down,1 is up and 0 is neutral
 	}
 	
 
