@@ -10,3 +10,14 @@ public enum Action { none, close, close_GoToNextWindow, close_GoToPreviousWindow
 [System.Serializable]
 public enum Aligments
 { none, center_center, center_up, center_down, left_center, left_up, left_down, right_center, right_up, right_down, center_x, center_y, left, right, up, down }
+
+[System.Serializable]
+public class MenuElement {
+	public string caption;
+	public Color color = Color.white;
+	public bool locked;
+
+	public void Locked(bool state){
+		locked = state;
+	}
+}
