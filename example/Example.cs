@@ -72,8 +72,9 @@ public static class Example {
 				LevelSettings.IsGameOver = true;
 				return 1;
 			case "open":
-				Find(rest).SetActive(true);
-				Find(rest).GetComponent<MenuWindow>().enabled = true;
+				GameObject opened = Find(rest);
+				opened.SetActive(true);
+				opened.GetComponent<MenuWindow>().enabled = true;
 				return 1;
 			case "close":
 				Find(rest).GetComponent<MenuWindow>().enabled = false;

@@ -29,7 +29,6 @@ namespace UnityEngine {
 
 		public Quaternion rotation {
 			get { return transform.rotation; }
-			set { transform.rotation = value; }
 		}
 	}
 
@@ -181,14 +180,18 @@ namespace UnityEngine {
 
 		public static bool Button (Rect position, string text) {
 			Show("Button", position, text);
-			return enabled && click.HasValue && position.Contains(click.Value);
+			return Clicked(position);
 		}
 
 		public static int Toolbar (Rect position, int selected, string[] texts) {
 			Show("Toolbar", position, string.Join(" | ", texts) + " [" + texts[selected] + "]");
-			if (enabled && click.HasValue && position.Contains(click.Value))
+			if (Clicked(position))
 				return (int)((click.Value.x - position.x) / (position.width / texts.Length));
 			return selected;
+		}
+
+		private static bool Clicked (Rect position) {
+			return enabled && click.HasValue && position.Contains(click.Value);
 		}
 
 		private static void Show (string kind, Rect position, string text) {
