@@ -82,8 +82,10 @@ InputManager Object.
 			//return forward, left, backward or right of direction
 			if(Input.GetKey(directionControl.keyboard.forward)) direction.y = Input.GetAxis ("Vertical");
 			else if(Input.GetKey(directionControl.keyboard.backward)) direction.y = Input.GetAxis ("Vertical");
-			else if(Input.GetKey(directionControl.keyboard.left)) direction.x = Input.GetAxis ("Horizontal");
+			else direction.y = 0;
+			if(Input.GetKey(directionControl.keyboard.left)) direction.x = Input.GetAxis ("Horizontal");
 			else if(Input.GetKey(directionControl.keyboard.right)) direction.x = Input.GetAxis ("Horizontal");
+			else direction.x = 0;
 		} else if(directionControl.inputType == DirectionControls.InputTypes.Joystick){
 			// With no joystick connected, the direction keeps its last value.
 			if(Input.GetJoystickNames().Length > 0){//if there one or more joisticks connected 

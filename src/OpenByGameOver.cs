@@ -35,8 +35,8 @@ public class OpenByGameOver: MonoBehaviour {
 	    }
 		
 		// The menu waits until the despawn particles are no longer alive, so the effect plays out
-		// before the menu opens.
-		if(LevelSettings.IsGameOver && !despawn.IsAlive()){
+		// before the menu opens; with no despawn effect ever found it opens at once.
+		if(LevelSettings.IsGameOver && (!despawn || !despawn.IsAlive())){
 			if(MenuObject)//if MenuObject var was assigned in unity editor - use this
 			MenuObject.enabled = true;
 			else{//if not - try to get MenuWindow component from current GameObject
@@ -72,6 +72,7 @@ public class OpenByGameOver: MonoBehaviour {
 				if(iscore.CurrentIntValue > mostkills.CurrentIntValue) mostkills.CurrentIntValue = iscore.CurrentIntValue;
 
 				InGameWorldVariable levelsUnlocked = WorldVariableTracker.GetWorldVariable("levelsUnlocked");
+				MenuWindow window = MenuObject ? MenuObject : this.gameObject.GetComponent(typeof(MenuWindow)) as MenuWindow;
 				InGameWorldVariable currentScore = WorldVariableTracker.GetWorldVariable("techScore");
 				//Most tech
 				InGameWorldVariable mosttech = WorldVariableTracker.GetWorldVariable(mostTech); 
@@ -92,13 +93,13 @@ public class OpenByGameOver: MonoBehaviour {
 				if(currentScore.CurrentIntValue >= nextLofVar.CurrentIntValue || levelsUnlocked.CurrentIntValue > nextLevel-2){
 					// levelsUnlocked is only raised to nextLevel-1 and never lowered.
 					if(levelsUnlocked.CurrentIntValue < nextLevel-1) levelsUnlocked.CurrentIntValue = nextLevel-1;
-					// This uses the inspector-assigned MenuObject directly and needs at least six
-					// Elements; index 4 is the lock and index 5 is the colour.
-					MenuObject.Elements[4].locked = false;
-					MenuObject.Elements[5].color = Color.white;
+					// This uses the menu opened above, MenuObject or this object's MenuWindow, and needs
+					// at least six Elements; index 4 is the lock and index 5 is the colour.
+					if(window) window.Elements[4].locked = false;
+					if(window) window.Elements[5].color = Color.white;
 				} else {
-					MenuObject.Elements[4].locked = true;
-					MenuObject.Elements[5].color = Color.red;
+					if(window) window.Elements[4].locked = true;
+					if(window) window.Elements[5].color = Color.red;
 				}
 
 				InGameWorldVariable rank = WorldVariableTracker.GetWorldVariable("Rank");

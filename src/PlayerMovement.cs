@@ -52,7 +52,7 @@ public class PlayerMovement : MonoBehaviour {
 		if(!inputManager)
 			inputManager = (InputManager)this.GetComponent("InputManager");
 		initialPosition = this.transform.position;
-		initialRotation = new Vector3(transform.rotation.x, transform.rotation.y, transform.rotation.z);
+		initialRotation = transform.eulerAngles;
 	}
 	
 	public void Update () {
@@ -94,7 +94,8 @@ public class PlayerMovement : MonoBehaviour {
 		toolbarInt = GUI.Toolbar (new Rect ((5),5,(470),40), toolbarInt, toolbarStrings);	
 		// The toolbar index plus 3 maps the four labels onto Joystick, TouchStick, Touching and
 		// Accelerometer, so the enum order must not change.
-		inputManager.directionControl.inputType = (DirectionControls.InputTypes)(toolbarInt+3);
+		if(inputManager)
+			inputManager.directionControl.inputType = (DirectionControls.InputTypes)(toolbarInt+3);
 	}
 	
 	public void Shoot (Rigidbody bullet) {     

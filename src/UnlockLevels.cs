@@ -6,7 +6,7 @@ public class UnlockLevels : MonoBehaviour {
 	
 	
 	public void Update () {
-		if(Input.GetKey("p"))
+		if(Debug.isDebugBuild && Input.GetKey("p"))
 		 PlayerPrefs.DeleteAll();
 			
 	}
@@ -18,11 +18,11 @@ public class UnlockLevels : MonoBehaviour {
 		
 		levelsUnlocked=levelsVariable.CurrentIntValue;
 		
-		if(levelWindow && levelsUnlocked<5)
+		if(levelWindow)
 		{
-			// Unlocks elements 0 through levelsUnlocked inclusive, at most five; skipped entirely
-			// from five upward.
-			for(int k=0;k<=levelsUnlocked;k++)
+			// Unlocks elements 0 through levelsUnlocked inclusive, at most five; from five upward
+			// all five.
+			for(int k=0;k<=levelsUnlocked && k<5;k++)
 			{
 				levelWindow.Elements[k].Locked(false);
 			}

@@ -82,6 +82,9 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
+		// False: a player's build; a development build would set it.
+		public static bool isDebugBuild;
+
 		public static void Log (object message) {
 			Console.WriteLine(message);
 		}

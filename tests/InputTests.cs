@@ -22,7 +22,10 @@ public class InputTests : SceneTest {
 		Near(new Vector2(0, 1), input.GetDirection());
 		Input.heldKeys = new() { KeyCode.A };
 		Frames(1);
-		Assert.Equal(-1, input.GetDirection().x);
+		Near(new Vector2(-1, 0), input.GetDirection());
+		Input.heldKeys.Clear();
+		Frames(1);
+		Near(Vector2.zero, input.GetDirection());
 	}
 
 	[Fact]

@@ -39,6 +39,23 @@ public class MenuTests : SceneTest {
 		Assert.Equal(Color.white, menu.Elements[5].color);
 	}
 
+	[Fact]
+	public void WithNoDespawnEffectNorAssignedMenuThisObjectsMenuOpensAndTheRecordsAreApplied () {
+		Set("techScore", 15);
+		Set("techForNext", 10);
+		MenuWindow menu = Window(6);
+		menu.enabled = false;
+		OpenByGameOver opener = menu.gameObject.AddComponent<OpenByGameOver>();
+		opener.nextLevel = 2;
+		opener.mostKills = "Most Kills";
+		opener.mostTech = "Most Tech";
+		LevelSettings.IsGameOver = true;
+		Frames(1);
+		Assert.True(menu.enabled);
+		Assert.Equal(new[] { 1, 1 }, new[] { "Rank", "hasChanged" }.Select(Var));
+		Assert.False(menu.Elements[4].locked);
+	}
+
 	[Theory]
 	[InlineData(199, 1, 10, 20, 1)]
 	[InlineData(200, 2, 15, 25, 40)]
@@ -145,12 +162,15 @@ public class MenuTests : SceneTest {
 		Assert.Equal(new[] { false, false, false, true, true }, levels.Elements.Select(e => e.locked));
 		Input.heldKeys.Add(KeyCode.P);
 		Frames(1);
+		Assert.Equal(2, Var("levelsUnlocked"));// a player's build keeps it
+		Debug.isDebugBuild = true;
+		Frames(1);
 		Assert.Equal(0, Var("levelsUnlocked"));
 	}
 
 	[Fact]
-	public void NoLevelUnlocksFromFiveUpward () {
-		Assert.All(Levels(5).Elements, e => Assert.True(e.locked));
+	public void AllFiveLevelsUnlockFromFiveUpward () {
+		Assert.All(Levels(5).Elements, e => Assert.False(e.locked));
 	}
 
 	[Fact]

@@ -37,9 +37,10 @@ public class PlayerTests : SceneTest {
 	public void RotationMovementTurnsThePlayerInstead () {
 		PlayerMovement player = Mover();
 		player.rotationMovement = true;
+		player.transform.eulerAngles = new Vector3(0, 90, 0);
 		Frames(1);
 		Near(Vector3.zero, player.transform.position);
-		Near(new Vector3(0, 272.5f, 2.5f), player.transform.eulerAngles);
+		Near(new Vector3(0, 2.5f, 2.5f), player.transform.eulerAngles);
 	}
 
 	[Fact]

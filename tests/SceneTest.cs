@@ -21,6 +21,7 @@ public abstract class SceneTest {
 		GUI.click = null;
 		PlayerPrefs.DeleteAll();
 		LevelSettings.IsGameOver = false;
+		Debug.isDebugBuild = false;
 	}
 
 	protected static void Frames (int count) {
