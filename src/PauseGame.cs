@@ -14,9 +14,6 @@ public class PauseGame : MonoBehaviour{
 	}
 	public void  Update (){
 		
-		int setMut;
-		setMut = 1;
-
 		// t counts down one per frame and stops at -3. The menu is hidden when t reaches 0 and
 		// shown, with time paused, at -1, so a positive t delays the pause by that many frames.
 		if(t>=-2)
@@ -33,7 +30,7 @@ public class PauseGame : MonoBehaviour{
 				// Music is muted only if it was on, and wasPaused remembers that this script muted
 				// it, so only that mute is undone below.
 				if(PlayerPrefs.GetInt("isMusicMuted")==0){//check if music is not muted
-					PlayerPrefs.SetInt("isMusicMuted", (setMut==0 ? 0 : 1));
+					PlayerPrefs.SetInt("isMusicMuted", 1);
 					wasPaused = true;
 				}
 			 }

@@ -14,13 +14,11 @@ public class touch_Button : MonoBehaviour {
 		screenSizeMultiplier.x=Screen.width/defaultScreenSize.x;
 		screenSizeMultiplier.y=Screen.height/defaultScreenSize.y;
 		gui=(GUITexture)GetComponent(typeof(GUITexture));
-		Rect rectangle;
 		float prX=gui.pixelInset.x*screenSizeMultiplier.x;
 		float prY=gui.pixelInset.y*screenSizeMultiplier.y;
 		float prW=gui.pixelInset.width*screenSizeMultiplier.x;
 		float prH=gui.pixelInset.height*screenSizeMultiplier.y;
-		rectangle=new Rect(prX,prY,prW,prH);
-		gui.pixelInset=rectangle;
+		gui.pixelInset=new Rect(prX,prY,prW,prH);
 		touchZone=gui.pixelInset;
 		// The GUITexture position is a fraction of the screen, so it is turned into pixels to
 		// place the touch rectangle.
