@@ -26,22 +26,22 @@ public class touch_Button : MonoBehaviour {
 		touchZone.y+=transform.position.y*Screen.height;
 	}
 	public void Update () {
-		int j=Input.touchCount;
+		int touchCount=Input.touchCount;
 		// Hidden by default each frame and shown only while a touch is held inside the zone.
 		gui.transform.localScale=new Vector3(0,0,0);
 		
 		
-		if(j>0) {
-			Touch touchesVar;
+		if(touchCount>0) {
+			Touch touch;
 						// touch_Id is an index into this frame's touches, so it is rescanned when
 						// out of range; the last matching touch wins.
-						if (touch_Id<0 || touch_Id>=j)
+						if (touch_Id<0 || touch_Id>=touchCount)
 							{
-								for (int i=0; i<j; i++) 
+								for (int i=0; i<touchCount; i++) 
 								{
-									touchesVar=Input.GetTouch(i);
+									touch=Input.GetTouch(i);
 									
-										if(touchZone.Contains(touchesVar.position))
+										if(touchZone.Contains(touch.position))
 										{
 											gui.transform.localScale=new Vector3(scaleOnTouch.x,scaleOnTouch.y, 0);
 											touch_Id=i;
@@ -51,10 +51,10 @@ public class touch_Button : MonoBehaviour {
 							}
 							else
 							{
-								touchesVar=Input.GetTouch(touch_Id);
+								touch=Input.GetTouch(touch_Id);
 											// Released when the finger leaves the zone, lifts or
 											// is canceled.
-											if(!(touchZone.Contains(touchesVar.position) && touchesVar.phase!=TouchPhase.Ended && touchesVar.phase!=TouchPhase.Canceled))
+											if(!(touchZone.Contains(touch.position) && touch.phase!=TouchPhase.Ended && touch.phase!=TouchPhase.Canceled))
 											{
 													touch_Id=-1;
 											}

@@ -34,24 +34,24 @@ public class touch_Stick :MonoBehaviour {
 	touchZone.x=transform.position.x*Screen.width;
 		touchZone.y=transform.position.y*Screen.height;
 		
-		int j=Input.touchCount;
+		int touchCount=Input.touchCount;
 		
 		
-		if(j>0) {
-			Touch touchesVar;
+		if(touchCount>0) {
+			Touch touch;
 			
-			if (touch_Id<0 || touch_Id>=j)
+			if (touch_Id<0 || touch_Id>=touchCount)
 			{
-				for (int i=0; i<j; i++) 
+				for (int i=0; i<touchCount; i++) 
 				{
-					touchesVar=Input.GetTouch(i);
+					touch=Input.GetTouch(i);
 					
-					  	if(touchZone.Contains(touchesVar.position) )
+					  	if(touchZone.Contains(touch.position) )
 						{
 							    // Half the size is subtracted so the stick's centre sits under the
 							    // finger, then divided to get screen fractions.
-							    gui.transform.position =  new Vector2 ( (touchesVar.position.x-touchZone.width /2)/ Screen.width ,   
-						 	(touchesVar.position.y-touchZone.height /2)/Screen.height);
+							    gui.transform.position =  new Vector2 ( (touch.position.x-touchZone.width /2)/ Screen.width ,   
+						 	(touch.position.y-touchZone.height /2)/Screen.height);
 
 							touch_Id=i;
 						}
@@ -60,10 +60,10 @@ public class touch_Stick :MonoBehaviour {
 			}
 			else
 			{
-				touchesVar=Input.GetTouch(touch_Id);
+				touch=Input.GetTouch(touch_Id);
 				
 				//ID is cahnged when current finger is up from the screen
-				if(!(touchZone.Contains(touchesVar.position) && touchesVar.phase!=TouchPhase.Ended && touchesVar.phase!=TouchPhase.Canceled))
+				if(!(touchZone.Contains(touch.position) && touch.phase!=TouchPhase.Ended && touch.phase!=TouchPhase.Canceled))
 				{
 						// On release the stick returns to the area's centre and is hidden.
 						touch_Id=-1;
@@ -72,10 +72,10 @@ public class touch_Stick :MonoBehaviour {
 					gui.transform.localScale=new Vector3(0,0, 0);
 						       
 				}
-				else if(guiBoundary.Contains(touchesVar.position))
+				else if(guiBoundary.Contains(touch.position))
 						{
-							     gui.transform.position =  new Vector2 ( (touchesVar.position.x-touchZone.width /2)/ Screen.width ,   
-						 	(touchesVar.position.y-touchZone.height /2)/Screen.height);
+							     gui.transform.position =  new Vector2 ( (touch.position.x-touchZone.width /2)/ Screen.width ,   
+						 	(touch.position.y-touchZone.height /2)/Screen.height);
 							gui.transform.localScale=new Vector3(scaleOnTouch.x,scaleOnTouch.y, 0);
 			}
 			}
