@@ -67,19 +67,19 @@ public class OpenByGameOver: MonoBehaviour {
 			if(hasChanged.CurrentIntValue == 0){
 				//Most kills
 				InGameWorldVariable mostkills = WorldVariableTracker.GetWorldVariable(mostKills);
-				InGameWorldVariable iscore = WorldVariableTracker.GetWorldVariable("Score");
+				InGameWorldVariable score = WorldVariableTracker.GetWorldVariable("Score");
 				// The kill record only ever goes up.
-				if(iscore.CurrentIntValue > mostkills.CurrentIntValue) mostkills.CurrentIntValue = iscore.CurrentIntValue;
+				if(score.CurrentIntValue > mostkills.CurrentIntValue) mostkills.CurrentIntValue = score.CurrentIntValue;
 
 				InGameWorldVariable levelsUnlocked = WorldVariableTracker.GetWorldVariable("levelsUnlocked");
 				MenuWindow window = MenuObject ? MenuObject : this.gameObject.GetComponent(typeof(MenuWindow)) as MenuWindow;
 				InGameWorldVariable currentScore = WorldVariableTracker.GetWorldVariable("techScore");
 				//Most tech
 				InGameWorldVariable mosttech = WorldVariableTracker.GetWorldVariable(mostTech); 
-				InGameWorldVariable nextLofVar = WorldVariableTracker.GetWorldVariable("techForNext");
+				InGameWorldVariable techForNext = WorldVariableTracker.GetWorldVariable("techForNext");
 				//Total kills
 				InGameWorldVariable total = WorldVariableTracker.GetWorldVariable("Total Kills"); 
-				total.CurrentIntValue += iscore.CurrentIntValue;
+				total.CurrentIntValue += score.CurrentIntValue;
 				//Exp
 				InGameWorldVariable exp = WorldVariableTracker.GetWorldVariable("Exp");
 				// Exp grows by ten per tech point, e.g. a techScore of 15 adds 150.
@@ -90,7 +90,7 @@ public class OpenByGameOver: MonoBehaviour {
 				// The next level opens when this run reached techForNext, or when at least
 				// nextLevel-1 levels were already unlocked. For example, with nextLevel 3, a
 				// levelsUnlocked of 2 keeps it open.
-				if(currentScore.CurrentIntValue >= nextLofVar.CurrentIntValue || levelsUnlocked.CurrentIntValue > nextLevel-2){
+				if(currentScore.CurrentIntValue >= techForNext.CurrentIntValue || levelsUnlocked.CurrentIntValue > nextLevel-2){
 					// levelsUnlocked is only raised to nextLevel-1 and never lowered.
 					if(levelsUnlocked.CurrentIntValue < nextLevel-1) levelsUnlocked.CurrentIntValue = nextLevel-1;
 					// This uses the menu opened above, MenuObject or this object's MenuWindow, and needs
