@@ -91,11 +91,11 @@ public class PlayerMovement : MonoBehaviour {
 		}
 		
 		string[] toolbarStrings = new string[] {"Gamepad", "TouchStick", "Touching", "Gyroscope"};
-		toolbarInt = GUI.Toolbar (new Rect ((5),5,(470),40), toolbarInt, toolbarStrings);	
-		// The toolbar index plus 3 maps the four labels onto Joystick, TouchStick, Touching and
+		toolbarInt = GUI.Toolbar (new Rect (5,5,470,40), toolbarInt, toolbarStrings);	
+		// The toolbar index from Joystick on maps the labels onto Joystick, TouchStick, Touching and
 		// Accelerometer, so the enum order must not change.
 		if(inputManager)
-			inputManager.directionControl.inputType = (DirectionControls.InputTypes)(toolbarInt+3);
+			inputManager.directionControl.inputType = (DirectionControls.InputTypes)(toolbarInt+(int)DirectionControls.InputTypes.Joystick);
 	}
 	
 	public void Shoot (Rigidbody bullet) {     
