@@ -1,6 +1,6 @@
 using UnityEngine;
 /*
-    Example for opening MenuWindow when SurvivalGame.IsGameOver = true
+    Example for opening MenuWindow when LevelSettings.IsGameOver = true
 You can use this for opening up game menu window after some animation effect.
 */
 using System;
